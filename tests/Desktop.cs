@@ -36,7 +36,8 @@ namespace VargarTests
             string listing = Run("bash", "-c 'for w in $(xdotool search --name .); do echo \"$w $(xdotool getwindowname $w)\"; done'");
             foreach (string line in listing.Split('\n'))
             {
-                if (line.EndsWith(" " + caption) && line.IndexOf(' ') == line.Length - caption.Length - 1) found.Add(line.Substring(0, line.IndexOf(' ')));
+                int space = line.IndexOf(' ');
+                if (space > 0 && line.Substring(space + 1) == caption) found.Add(line.Substring(0, space));
             }
             return found;
         }

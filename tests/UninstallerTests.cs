@@ -32,7 +32,6 @@ namespace VargarTests
                     Touch(Path.Combine(Dir("home/Desktop"), "Vargar.lnk")), Touch(Path.Combine(WorkDir, "Vargar.lnk"))
                 };
                 File.Copy("/bin/sleep", Path.Combine(Root, "TheVargar"));
-                Desktop.Run("chmod", "755 " + Path.Combine(Root, "TheVargar"));
                 if (unprivileged)
                 {
                     runAs = "--reuid=65534 --regid=65534 --clear-groups ";
@@ -79,7 +78,7 @@ namespace VargarTests
             public void Dispose()
             {
                 Desktop.Run("pkill", "-f " + Root);
-                Desktop.Run("rm", "-rf " + Root);
+                Directory.Delete(Root, true);
             }
         }
 

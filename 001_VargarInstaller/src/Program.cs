@@ -13,7 +13,6 @@ namespace VargarInstaller
         [STAThread]
         public static void Main()
         {
-            Application.EnableVisualStyles();
             Form form = new Form { Width = 640, Height = 480 };
             ComboBox langBox = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
             TextBox termsBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
