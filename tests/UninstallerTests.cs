@@ -112,6 +112,9 @@ namespace VargarTests
                 string done = Desktop.WaitForWindow("Deinstallation abgeschlossen");
                 Assert.True(machine.Game.WaitForExit(5000));
                 for (int i = 1; i < machine.Kept.Length; i++) Assert.False(File.Exists(machine.Kept[i]) || Directory.Exists(machine.Kept[i]), machine.Kept[i]);
+                // The folder holds the running exe, so its removal waits until the box is closed.
+                System.Threading.Thread.Sleep(4000);
+                Assert.True(Directory.Exists(machine.InstallDir));
                 Desktop.Key(done, "Return");
                 Assert.True(uninstaller.WaitForExit(30000));
                 Assert.True(Desktop.WaitUntil(delegate { return !Directory.Exists(machine.InstallDir); }));
@@ -140,6 +143,7 @@ namespace VargarTests
             using (Process uninstaller = machine.Uninstall("en_US.UTF-8", false))
             {
                 Desktop.Key(Desktop.WaitForWindow("Uninstall Vargar"), "Return");
+                Desktop.Key(Desktop.WaitForWindow("Uninstall Complete"), "Return");
                 string error = Desktop.WaitForWindow("Error");
                 Assert.True(machine.Game.HasExited);
                 Assert.False(Directory.Exists(machine.Kept[1]) || File.Exists(machine.Kept[5]));

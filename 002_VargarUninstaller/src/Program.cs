@@ -138,6 +138,10 @@ namespace VargarUninstaller {
                 try { Registry.LocalMachine.DeleteSubKeyTree(@"Software\Classes\bapho", false); } catch {}
                 try { Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\bapho", false); } catch {}
 
+                // Shown before the removal is scheduled, so the delayed rmdir starts only as this
+                // process is about to exit and no longer waits on the box.
+                MessageBox.Show(s[2], s[3], MessageBoxButtons.OK, MessageBoxIcon.Information);
+
                 // 4. Schedule self-deletion and exit
                 string installDir = Path.GetDirectoryName(Application.ExecutablePath);
                 // The folder is the one holding this executable, so it cannot be removed while
@@ -157,10 +161,6 @@ namespace VargarUninstaller {
                     selfDeleteInfo.EnvironmentVariables["UNINSTALL_TARGET_DIR"] = installDir;
                     Process.Start(selfDeleteInfo);
                 }
-
-                // Shown after the removal has been scheduled, so it does not wait for the folder
-                // to be deleted.
-                MessageBox.Show(s[2], s[3], MessageBoxButtons.OK, MessageBoxIcon.Information);
             } catch (Exception ex) {
                 // Catches failures outside the per-step handlers, such as process enumeration, and
                 // reports them in English only.
