@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace VargarTests
@@ -113,7 +114,7 @@ namespace VargarTests
                 Assert.True(machine.Game.WaitForExit(5000));
                 for (int i = 1; i < machine.Kept.Length; i++) Assert.False(File.Exists(machine.Kept[i]) || Directory.Exists(machine.Kept[i]), machine.Kept[i]);
                 // The folder holds the running exe, so its removal waits until the box is closed.
-                System.Threading.Thread.Sleep(4000);
+                Thread.Sleep(4000);
                 Assert.True(Directory.Exists(machine.InstallDir));
                 Desktop.Key(done, "Return");
                 Assert.True(uninstaller.WaitForExit(30000));
